@@ -161,7 +161,7 @@ public class NorvaZoUtils : MonoBehaviour {
     // Share function
     public void Share()
     {
-        int bestscore = PlayerPrefs.GetInt("BestScore");
+        int bestscore = PlayerPrefs.GetInt("lights_total_score");
         string appUrl = string.Empty;
 
         if (!isAmazon)

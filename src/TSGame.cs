@@ -776,7 +776,7 @@ public class TSGame : MonoBehaviour
 		_iTimeSpent = (int)Math.Ceiling((double)(Settings.TIME[_iMode]-_iTimer));
 		
         RefreshPointsText((int)Math.Ceiling((Settings.TIME[_iMode] - _iTimeSpent) / 10d));
-        RefreshLevelText(_iLevel);
+        RefreshLevelText(_iLevel + 1);
         RefreshHintText();
 	}
 	

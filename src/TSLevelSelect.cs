@@ -133,6 +133,7 @@ public class TSLevelSelect : MonoBehaviour
 
            
         }
+        ScrollToRightPos();
     }
 
     IEnumerator FadeCamera(int md, int lv)

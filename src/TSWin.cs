@@ -99,12 +99,18 @@ public class TSWin : MonoBehaviour
     private void AddStars()
     {
         star2.transform.localScale = Vector3.zero;
+        GameObject[] aStars = { star1, star2, star3 };
 
         for (int i = 0; i < 3; i++)
         {
 
             if (_iLevelStars > i)       // star = 1 -> First star ..., star = 2 -> ....
             {
+                aStars[i].transform.localScale = Vector3.one;
+            }
+            else
+            {
+                aStars[i].transform.localScale = Vector3.zero;
             }
 
         }
