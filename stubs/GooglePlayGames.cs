@@ -22,13 +22,11 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames
 {
-    public class PlayGamesPlatform : ISocialPlatform
+    public class PlayGamesPlatform : Local
     {
         static PlayGamesPlatform instance;
 
         public static bool DebugLogEnabled;
-
-        readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
 
         public static PlayGamesPlatform Instance
         {
@@ -55,34 +53,9 @@ namespace GooglePlayGames
             return Instance;
         }
 
-        public ILocalUser localUser
+        protected override string PlatformName
         {
-            get { return user; }
-        }
-
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            Debug.Log("Play Games: score " + score + " for leaderboard " + board + " not reported (not signed in)");
-            if (callback != null) callback(false);
-        }
-
-        public void ShowLeaderboardUI()
-        {
-            Debug.Log("Play Games: leaderboard UI requested (not signed in)");
-        }
-
-        class PlayGamesLocalUser : ILocalUser
-        {
-            public string userName { get { return string.Empty; } }
-            public string id { get { return string.Empty; } }
-            public bool underage { get { return false; } }
-            public bool authenticated { get { return false; } }
-
-            public void Authenticate(Action<bool> callback)
-            {
-                Debug.Log("Play Games: sign-in refused (no account here)");
-                if (callback != null) callback(false);
-            }
+            get { return "Play Games"; }
         }
     }
 }

@@ -58,10 +58,21 @@ namespace UnityEngine.SocialPlatforms
         void Authenticate(Action<bool> callback);
     }
 
-    /// <summary>The default platform: no account, so sign-in and score reports fail.</summary>
+    /// <summary>The default platform: no account, so sign-in and score reports fail; each call is logged
+    /// under the platform's name.</summary>
     public class Local : ISocialPlatform
     {
-        readonly LocalUser user = new LocalUser();
+        readonly LocalUser user;
+
+        public Local()
+        {
+            user = new LocalUser(this);
+        }
+
+        protected virtual string PlatformName
+        {
+            get { return "Social"; }
+        }
 
         public ILocalUser localUser
         {
@@ -70,17 +81,24 @@ namespace UnityEngine.SocialPlatforms
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            Debug.Log("Social: score " + score + " for board " + board + " not reported (not signed in)");
+            Debug.Log(PlatformName + ": score " + score + " for board " + board + " not reported (not signed in)");
             if (callback != null) callback(false);
         }
 
         public void ShowLeaderboardUI()
         {
-            Debug.Log("Social: leaderboard UI requested (not signed in)");
+            Debug.Log(PlatformName + ": leaderboard UI requested (not signed in)");
         }
 
         class LocalUser : ILocalUser
         {
+            readonly Local platform;
+
+            public LocalUser(Local platform)
+            {
+                this.platform = platform;
+            }
+
             public string userName { get { return string.Empty; } }
             public string id { get { return string.Empty; } }
             public bool underage { get { return false; } }
@@ -88,7 +106,7 @@ namespace UnityEngine.SocialPlatforms
 
             public void Authenticate(Action<bool> callback)
             {
-                Debug.Log("Social: sign-in refused (no account here)");
+                Debug.Log(platform.PlatformName + ": sign-in refused (no account here)");
                 if (callback != null) callback(false);
             }
         }

@@ -261,7 +261,7 @@ public class iTween : MonoBehaviour
     }
 
     /// <summary>Robert Penner's easing curves, as progress 0..1 mapped to 0..1 (overshooting for easeOutBack).</summary>
-    public static float Ease(EaseType type, float t)
+    static float Ease(EaseType type, float t)
     {
         switch (type)
         {
