@@ -120,9 +120,6 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : MonoBehaviour
     {
-        public enum Constraint { Flexible, FixedColumnCount, FixedRowCount }
-
-        public Constraint constraint = Constraint.FixedColumnCount;
         public int constraintCount = 2;
     }
 
