@@ -286,6 +286,7 @@ public static class SceneBuilder
 
         // Help panel
         GameObject helpPanel = Go("HelpPanel", canvas, false);
+        helpPanel.AddComponent<Image>();
         Txt("HelpText", helpPanel, "Turn the pipes until the light reaches every square.", "HelpTip");
         GameObject handStart = Go("HandStart", helpPanel);
         GameObject handEnd = Go("HandEnd", helpPanel);
@@ -314,6 +315,7 @@ public static class SceneBuilder
 
         // Win panel
         GameObject winPanel = Go("WinPanel", canvas, false);
+        winPanel.AddComponent<Image>();
         TSWin win = winPanel.AddComponent<TSWin>();
         Txt("WinText", winPanel, "LEVEL COMPLETE", "Win");
         GameObject stars = Go("Stars", winPanel);
@@ -374,6 +376,7 @@ public static class SceneBuilder
 
         // Tip panel
         GameObject tipPanel = Go("TipPanel", canvas, false);
+        tipPanel.AddComponent<Image>();
         UITSTipPanel tip = tipPanel.AddComponent<UITSTipPanel>();
         tip.tipText = Txt("TipText", tipPanel, "");
         Button tipClose = Btn("CloseBtn", tipPanel, null, null);

@@ -93,12 +93,15 @@ public static class ScreenText
         return go.name.EndsWith("(Clone)") ? go.name.Substring(0, go.name.Length - 7) : go.name;
     }
 
-    /// <summary>Taps the n-th active button of that name on the screen, in hierarchy order; returns what
-    /// went wrong, or null.</summary>
+    /// <summary>Taps the n-th active button of that name that can be reached on the screen, in hierarchy
+    /// order; returns what went wrong, or null.</summary>
     public static string Click(string name, int n)
     {
         var buttons = new List<Button>();
-        foreach (GameObject panel in Panels())
+        List<GameObject> panels = Panels().ToList();
+        // A panel whose own image is on covers the screen: the panels under it take no taps.
+        int top = panels.FindLastIndex(p => p.activeInHierarchy && p.GetComponent<Image>() != null && p.GetComponent<Image>().enabled);
+        foreach (GameObject panel in panels.Skip(Math.Max(top, 0)))
             buttons.AddRange(panel.GetComponentsInChildren<Button>().Where(b => BaseName(b.gameObject) == name));
         if (n >= buttons.Count) return "No button " + name + " " + n + " on the screen.";
         Button button = buttons[n];

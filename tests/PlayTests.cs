@@ -188,7 +188,7 @@ public class PlayTests
 
         RunUntil(() => end.activeSelf, 110);
         Player.Run(1);
-        Tap("RestartBtn", 1); // the lose panel's, after the game panel's own
+        Tap("RestartBtn"); // the lose panel's: the game's own is under it
         Assert.False(end.activeSelf);
         Player.Run(2);
         Assert.InRange(Timer(), 90, 100);
