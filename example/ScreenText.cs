@@ -94,7 +94,7 @@ public static class ScreenText
     }
 
     /// <summary>Taps the n-th active button of that name that can be reached on the screen, in hierarchy
-    /// order; returns what went wrong, or null.</summary>
+    /// order, in the next frame; returns what went wrong, or null.</summary>
     public static string Click(string name, int n)
     {
         var buttons = new List<Button>();
@@ -106,7 +106,7 @@ public static class ScreenText
         if (n >= buttons.Count) return "No button " + name + " " + n + " on the screen.";
         Button button = buttons[n];
         if (!Visible(button.gameObject) || !button.enabled) return "Button " + name + " " + n + " is hidden or disabled: nothing happens.";
-        button.onClick.Invoke();
+        Player.SendInput(button.onClick.Invoke);
         return null;
     }
 }

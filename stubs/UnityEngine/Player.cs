@@ -1,6 +1,6 @@
-// Stand-in for the Unity player loop (not Unity's code): fixed frames of 1/30 s, each running the Starts due,
-// the Updates, the coroutines and Invokes due, then the end-of-frame destroys. The example and the tests
-// drive it; Unity would run it by itself.
+// Stand-in for the Unity player loop (not Unity's code): fixed frames of 1/30 s, each running the Starts
+// due, the taps sent in, the Updates, the coroutines and Invokes due, then the end-of-frame destroys.
+// The example and the tests drive it; Unity would run it by itself.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -17,6 +17,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
+        static readonly List<Action> inputs = new List<Action>();
         internal static long nextOrder;
         internal static long frame;
 
@@ -46,6 +47,7 @@ namespace UnityEngine
             coroutines.Clear();
             destroyQueue.Clear();
             keysDown.Clear();
+            inputs.Clear();
             Errors.Clear();
             frame = 0;
             Time.time = 0;
@@ -58,6 +60,13 @@ namespace UnityEngine
         {
             int frames = (int)Math.Round(seconds / FrameTime);
             for (int i = 0; i < frames && !QuitRequested; i++) Frame();
+        }
+
+        /// <summary>Runs a tap's handler in the next frame, before the Updates, as Unity's event system
+        /// does.</summary>
+        public static void SendInput(Action handler)
+        {
+            inputs.Add(handler);
         }
 
         /// <summary>Holds the key down for the next frame.</summary>
@@ -78,6 +87,11 @@ namespace UnityEngine
                     mb.started = true;
                     mb.Message("Start");
                 }
+            }
+            foreach (Action input in inputs.ToArray())
+            {
+                inputs.Remove(input);
+                input();
             }
             foreach (MonoBehaviour mb in behaviours.ToArray())
             {
