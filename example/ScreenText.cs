@@ -44,7 +44,8 @@ public static class ScreenText
         {
             var lines = new StringBuilder();
             Write(panel, 0, lines);
-            if (lines.Length > 0) sb.Append(panel.name + Environment.NewLine + lines);
+            if (lines.Length > 0 && panel.GetComponent<Text>() == null) sb.Append(panel.name + Environment.NewLine);
+            sb.Append(lines);
         }
         return sb.ToString();
     }
