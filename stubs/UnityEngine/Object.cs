@@ -187,7 +187,6 @@ namespace UnityEngine
         internal void Attach(Component c)
         {
             c.gameObject = this;
-            c.order = Player.nextOrder++;
             components.Add(c);
             if (c is MonoBehaviour mb) Player.behaviours.Add(mb);
         }
@@ -311,7 +310,6 @@ namespace UnityEngine
     public class Component : Object
     {
         [NonSerialized] GameObject owner;
-        [NonSerialized] internal long order;
 
         public GameObject gameObject { get { return owner; } internal set { owner = value; } }
         public Transform transform { get { return owner.transform; } }

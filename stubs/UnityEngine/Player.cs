@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -18,7 +17,6 @@ namespace UnityEngine
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
         static readonly List<Action> inputs = new List<Action>();
-        internal static long nextOrder;
         internal static long frame;
 
         /// <summary>Exceptions thrown by the game's callbacks: logged and the frame goes on, as in Unity.</summary>
@@ -80,7 +78,8 @@ namespace UnityEngine
             frame++;
             Time.time = frame * FrameTime;
 
-            foreach (MonoBehaviour mb in behaviours.OrderBy(b => b.order).ToArray())
+            // behaviours holds them in the order they were created.
+            foreach (MonoBehaviour mb in behaviours.ToArray())
             {
                 if (!mb.started && Alive(mb) && mb.awoken)
                 {
