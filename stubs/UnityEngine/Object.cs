@@ -206,11 +206,7 @@ namespace UnityEngine
             if (!activeInHierarchy) return;
             foreach (Component c in components.ToArray())
             {
-                if (c is MonoBehaviour mb && !mb.destroyed && activeInHierarchy)
-                {
-                    mb.EnsureAwake();
-                    if (mb.enabled && activeInHierarchy) mb.Message("OnEnable");
-                }
+                if (c is MonoBehaviour mb && !mb.destroyed && activeInHierarchy) mb.Activate();
             }
             foreach (Transform child in transform.children.ToArray())
                 if (child.gameObject.activeSelf) child.gameObject.OnActivated();
@@ -248,11 +244,7 @@ namespace UnityEngine
         {
             var c = new T();
             Attach(c);
-            if (c is MonoBehaviour mb && activeInHierarchy)
-            {
-                mb.EnsureAwake();
-                if (mb.enabled && activeInHierarchy) mb.Message("OnEnable");
-            }
+            if (c is MonoBehaviour mb && activeInHierarchy) mb.Activate();
             return c;
         }
 
@@ -348,15 +340,8 @@ namespace UnityEngine
                 isEnabled = value;
                 var mb = this as MonoBehaviour;
                 if (mb == null || !gameObject.activeInHierarchy) return;
-                if (value)
-                {
-                    mb.EnsureAwake();
-                    mb.Message("OnEnable");
-                }
-                else
-                {
-                    mb.Message("OnDisable");
-                }
+                if (value) mb.Activate();
+                else mb.Message("OnDisable");
             }
         }
     }
@@ -405,11 +390,15 @@ namespace UnityEngine
             }
         }
 
-        internal void EnsureAwake()
+        /// <summary>Awake the first time, then OnEnable while the behaviour is enabled and its object active.</summary>
+        internal void Activate()
         {
-            if (awoken) return;
-            awoken = true;
-            Message("Awake");
+            if (!awoken)
+            {
+                awoken = true;
+                Message("Awake");
+            }
+            if (enabled && gameObject.activeInHierarchy) Message("OnEnable");
         }
 
         public Coroutine StartCoroutine(IEnumerator routine)
