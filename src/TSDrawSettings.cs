@@ -59,18 +59,19 @@ public class TSDrawSettings {
   }
 
   /// <summary>
-  /// Tells whether a cell of the level is open on world side iSide (0 Top, 1 Right, 2 Bottom,
-  /// 3 Left). A rotation of k quarter turns moves the row-0 opening on side (iSide - k) to iSide.
+  /// The side of the unrotated image that lies on world side iSide (0 Top, 1 Right, 2 Bottom,
+  /// 3 Left): a rotation of k quarter turns moves image side (iSide - k) to iSide.
+  /// </summary>
+  static int ImageSide(int[] aCell, int iSide) {
+    int k = (aCell[1] / 90) % 4;
+    return (iSide - k + 4) % 4;
+  }
+
+  /// <summary>
+  /// Tells whether a cell of the level is open on world side iSide.
   /// </summary>
   static bool IsOpen(int[] aCell, int iSide) {
-    int iType = aCell[0];
-
-    if (iType < 0 || iType >= OPENINGS_0.Length) {
-      return false;
-    }
-
-    int k = (aCell[1] / 90) % 4;
-    return OPENINGS_0[iType][(iSide - k + 4) % 4];
+    return OPENINGS_0[aCell[0]][ImageSide(aCell, iSide)];
   }
 
   /// <summary>
@@ -85,8 +86,7 @@ public class TSDrawSettings {
       return FILL_STRAIGHT[iSide];
     }
 
-    int k = (aCell[1] / 90) % 4;
-    return FILL_IMAGE[(iSide - k + 4) % 4];
+    return FILL_IMAGE[ImageSide(aCell, iSide)];
   }
 
   static List<List<int[]>> BuildLevel(List<int[]> aLevel, int iRows, int iCols) {
@@ -94,14 +94,10 @@ public class TSDrawSettings {
 
     // The last start square in row-major order, as TSGame.startCheck takes it.
     int iStart = -1;
-    for (int i = 0; i < iRows * iCols && i < aLevel.Count; i++) {
+    for (int i = 0; i < iRows * iCols; i++) {
       if (aLevel[i][0] == TSLevelSettings.SQUARE_START) {
         iStart = i;
       }
-    }
-
-    if (iStart < 0) {
-      return aRounds;
     }
 
     bool[] aVisited = new bool[iRows * iCols];
@@ -130,7 +126,7 @@ public class TSDrawSettings {
           // The neighbour is entered through the side opposite d.
           int iEntry = (d + 2) % 4;
 
-          if (aVisited[iIndex] || iIndex >= aLevel.Count || !IsOpen(aFromCell, d) || !IsOpen(aLevel[iIndex], iEntry)) {
+          if (aVisited[iIndex] || !IsOpen(aFromCell, d) || !IsOpen(aLevel[iIndex], iEntry)) {
             continue;
           }
 
