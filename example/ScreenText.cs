@@ -11,7 +11,7 @@ public static class ScreenText
     static readonly string[] Shapes = { "T", "I", "L", "X", "E", "S" };
 
     /// <summary>The canvas's panels from the last active full-screen one on: the ones before it are hidden.</summary>
-    static IEnumerable<GameObject> Panels()
+    static List<GameObject> Panels()
     {
         Transform canvas = SceneBuilder.Screens[0].transform.parent;
         var panels = new List<GameObject>();
@@ -99,9 +99,9 @@ public static class ScreenText
     public static string Click(string name, int n)
     {
         var buttons = new List<Button>();
-        List<GameObject> panels = Panels().ToList();
+        List<GameObject> panels = Panels();
         // A panel whose own image is on covers the screen: the panels under it take no taps.
-        int top = panels.FindLastIndex(p => p.activeInHierarchy && p.GetComponent<Image>() != null && p.GetComponent<Image>().enabled);
+        int top = panels.FindLastIndex(p => p.activeInHierarchy && p.GetComponent<Image>() is Image cover && cover.enabled);
         foreach (GameObject panel in panels.Skip(Math.Max(top, 0)))
             buttons.AddRange(panel.GetComponentsInChildren<Button>().Where(b => BaseName(b.gameObject) == name));
         if (n >= buttons.Count) return "No button " + name + " " + n + " on the screen.";
