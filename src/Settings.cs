@@ -134,7 +134,7 @@ Shorten Level types
 
    public static long GetTimeLikeJS(){
        long unixEpochStartTicks = 621355968000000000;
-       DateTime time = System.DateTime.Now;
+       DateTime time = System.DateTime.UtcNow;
        long jsTicks = (time.Ticks - unixEpochStartTicks) / 10000;
        return jsTicks;
    }

@@ -847,6 +847,7 @@ public class TSGame : MonoBehaviour
 		_iLevel = Settings.LAST_LEVEL;
 
         TSUIController.Instance.UpdateThemeDisplay();
+        TSMain.Instance.UpdateSoundBtnStatus(soundToggleBtn);
 
         switch (_iMode)
         {

@@ -336,6 +336,7 @@ public class TSMain : MonoBehaviour
 		// ShowLangChoice.
 		langChoiceView.transform.localScale = Vector3.zero;
 
+		TSSoundController.Instance.MuteAllSound (PlayerPrefs.GetInt ("IsMute", 0) == 1);
 		TSSoundController.Instance.PlaySound (TSSoundController.SOUND_TYPE.SOUND_TRACK);
 
 		TSUIController.Instance.UpdateThemeDisplay ();

@@ -62,8 +62,8 @@ public class TSSquare : MonoBehaviour
         _iType = iType;
 
         // The stored rotation is the complement of the level's value, so a level rotation of 90 is
-        // kept as 270; this is the target angle randomizeSquare compares against.
-        _iRotation = 360 - iRotation;
+        // kept as 270 and 0 as 0; this is the target angle (0..359) randomizeSquare compares against.
+        _iRotation = (360 - iRotation) % 360;
 
         _bTurnedOn = false;
         _bLightedOn = false;
@@ -289,7 +289,7 @@ public class TSSquare : MonoBehaviour
     public void randomizeSquare()
     {
         // Keeps rerolling until the angle differs from the target, so a square never starts
-        // already solved; with a target angle outside 0..359 this loop would not end.
+        // already solved.
         while(rotateSquare.transform.localEulerAngles.z == _iRotation)
         {
             // Picks one of 0, -90, -180 or -270 degrees.

@@ -58,7 +58,7 @@ public class UITSConfirmPanel : MonoBehaviour
 
     /// <summary>
     /// Chosen in ShowConfirmPanelContent from the text key: 1 for "LikeUS", 2 for "WantMore",
-    /// otherwise left as it was. AppearOut reads it to pick the Yes action of the store panel.
+    /// 0 for an empty key. AppearOut reads it to pick the Yes action of the store panel.
     /// </summary>
     private int storeOpenType = 0;
     /// <summary>
@@ -156,8 +156,7 @@ public class UITSConfirmPanel : MonoBehaviour
                 gotoStorePanel.SetActive(true);
                 followFbPanel.SetActive(false);
                 buyHintIapPanel.SetActive(false);
-                // An empty key keeps both the existing text and storeOpenType from the previous
-                // call.
+                // An empty key is the theme button's call: type 0 and the theme question's own text.
                 if (textKey != string.Empty)
                 {
                     if (textKey == "LikeUS")
@@ -172,6 +171,12 @@ public class UITSConfirmPanel : MonoBehaviour
                     // Also sets the localization key, so a later language refresh keeps showing
                     // this message instead of the old one.
                     GSText.GetComponent<SunCubeStudio.Localization.UILocalization>().Key = textKey;
+                }
+                else
+                {
+                    storeOpenType = 0;
+                    GSText.text = LocalizationService.Instance.GetTextByKey("GoToStore");
+                    GSText.GetComponent<SunCubeStudio.Localization.UILocalization>().Key = "GoToStore";
                 }
                 break;
             case FF_YES_BTN:

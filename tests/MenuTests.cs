@@ -86,9 +86,18 @@ public class MenuTests
     [Fact]
     public void Job11_ThemeAsksFirstThenSwitchesForGood()
     {
-        StartGame();
+        StartGame("{strings:{lights_last_level:'[10,1,1,1]'}}");
+        OpenLevel(0, 9);
+        SolveAndWin();
+        Tap("NextBtn"); // the easy mode's end asks "LikeUS" first
+        Tap("NoBtn");
+        Tap("BackBtn");
+        Player.Run(1);
+        Tap("BackBtn");
+        Player.Run(1);
         Tap("ThemeBtn");
         Assert.True(UITSConfirmPanel.Instance.gotoStorePanel.activeInHierarchy);
+        Assert.Contains("GSText: " + LocalizationService.Instance.GetTextByKey("GoToStore"), Printed);
         Tap("NoBtn");
         Assert.False(TSUIController.Instance.confirmPanel.activeSelf);
         Assert.Equal(0, Settings.THEME_TYPE);
@@ -126,6 +135,13 @@ public class MenuTests
         Assert.Contains("[SoundBtn] audio_icon_0", Printed);
         Assert.False(TSSoundController.Instance.audioSource.mute);
         Assert.EndsWith("Sound: click", Log.Split('\n').Last(l => l.StartsWith("Sound:")).Trim());
+
+        Tap("SoundBtn");
+        OpenLevel(0, 0);
+        Assert.Equal("audio_icon1_1", TSGame.Instance.soundToggleBtn.GetComponent<Image>().sprite.name);
+        StartGame(Saved.ToString()); // started again, still muted
+        Tap("PlayBtn");
+        Assert.DoesNotContain("Sound:", Log);
         Assert.Empty(Player.Errors);
     }
 

@@ -52,7 +52,7 @@ public class PlayTests
         Assert.False(game.squareGrid55.gameObject.activeSelf || game.squareGrid57.gameObject.activeSelf || game.squareGrid68.gameObject.activeSelf);
         Assert.Equal(Types(0, 0), Squares.Select(s => s.GetIType()));
         Assert.Equal(9, game.squareGrid33.transform.childCount);
-        Assert.Contains(Enumerable.Range(0, 9), i => TapsToSolve(i) > 0);
+        Assert.Equal(9, Wrong()); // no square starts at its solved angle
         Assert.Contains("HelpText:", Printed);
         string held = game.timerText.text;
         Player.Run(3);

@@ -153,7 +153,18 @@ public class ServicesTests
     [Fact]
     public void Job18_LibraryCalls()
     {
-        Assert.InRange(Settings.GetTimeLikeJS() - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), -2000, 2000);
+        string zone = Environment.GetEnvironmentVariable("TZ");
+        Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai"); // JavaScript time doesn't depend on it
+        TimeZoneInfo.ClearCachedData();
+        try
+        {
+            Assert.InRange(Settings.GetTimeLikeJS() - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), -2000, 2000);
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
+        }
 
         StartGame("{strings:{lights_last_level:'[2,1,1,1]'}}");
         OpenLevelSelect(0);
