@@ -69,7 +69,7 @@ public static class SceneBuilder
         GameObject soundGo = Go("TSSoundController", null);
         GameObject adsGo = Go("ADSController", null);
         GameObject iapGo = Go("IAPController", null);
-        GameObject utilsGo = Go("NorvaZoUtils", null);
+        GameObject utilsGo = Go("Utils", null);
         GameObject mainGo = Go("TSMain", null);
         roots.AddRange(new[] { uiGo, soundGo, adsGo, iapGo, utilsGo, mainGo });
         GameObject prefabs = Go("Prefabs", null);

@@ -12,8 +12,8 @@ using Xunit;
 static class GameHarness
 {
     // Per process: other checkouts may run the same tests at the same time.
-    static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "lightup-tests-" + Environment.ProcessId + ".json");
-    static readonly string LogFile = Path.Combine(Path.GetTempPath(), "lightup-tests-" + Environment.ProcessId + ".log");
+    static readonly string PrefsFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".json");
+    static readonly string LogFile = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId + ".log");
     public static readonly string[] ModeBtns = { "EasyBtn", "MediumBtn", "HardBtn", "ExtremeBtn" };
 
     static GameHarness()

@@ -96,6 +96,10 @@ public class PlayTests
         }
         Assert.Equal(2, litStates.Count); // the light reached it at some turns, not at others
         Assert.Contains("Sound: rotation", Log);
+        // Solving square after square until a lamp lights: that tap plays the lamp's sound.
+        for (int i = 0; i < Squares.Count && !Squares.Any(s => s.GetIType() == 4 && s.isTurnedOn()); i++)
+            for (int k = TapsToSolve(i); k > 0; k--) TapSquare(i);
+        Assert.Contains("Sound: lighton", Log);
         Assert.Empty(Player.Errors);
     }
 

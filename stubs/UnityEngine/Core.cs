@@ -253,10 +253,17 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        AudioClip current;
         public float volume = 1;
         public bool mute;
         [NonSerialized] float playingUntil = -1;
+
+        /// <summary>Assigning a different clip stops the one that plays, as Unity does.</summary>
+        public AudioClip clip
+        {
+            get { return current; }
+            set { if (value != current) Stop(); current = value; }
+        }
 
         public bool isPlaying { get { return clip != null && Time.time < playingUntil; } }
 
