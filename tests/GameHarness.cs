@@ -105,11 +105,16 @@ static class GameHarness
         Player.Run(0.5f);
     }
 
+    /// <summary>Taps square i to its solved angle.</summary>
+    public static void SolveSquare(int i)
+    {
+        for (int k = TapsToSolve(i); k > 0; k--) TapSquare(i);
+    }
+
     /// <summary>Taps every square to its solved angle, then waits for the win panel.</summary>
     public static void SolveAndWin()
     {
-        for (int i = 0; i < Squares.Count; i++)
-            for (int k = TapsToSolve(i); k > 0; k--) TapSquare(i);
+        for (int i = 0; i < Squares.Count; i++) SolveSquare(i);
         RunUntil(() => TSUIController.Instance.winPanel.activeSelf);
         Player.Run(1);
     }

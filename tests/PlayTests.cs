@@ -75,7 +75,7 @@ public class PlayTests
         OpenLevel(1, 0);
         int cols = TSInitData.num_cols[1];
         int start = Squares.FindLastIndex(s => s.isStartSquare());
-        for (int k = TapsToSolve(start); k > 0; k--) TapSquare(start);
+        SolveSquare(start);
         bool[] startOpen = Squares[start].getOpenings(out _);
         int next = start + new[] { -cols, 1, cols, -1 }[Array.IndexOf(startOpen, true)];
         var litStates = new HashSet<bool>();
@@ -97,8 +97,7 @@ public class PlayTests
         Assert.Equal(2, litStates.Count); // the light reached it at some turns, not at others
         Assert.Contains("Sound: rotation", Log);
         // Solving square after square until a lamp lights: that tap plays the lamp's sound.
-        for (int i = 0; i < Squares.Count && !Squares.Any(s => s.GetIType() == 4 && s.isTurnedOn()); i++)
-            for (int k = TapsToSolve(i); k > 0; k--) TapSquare(i);
+        for (int i = 0; i < Squares.Count && !Squares.Any(s => s.GetIType() == 4 && s.isTurnedOn()); i++) SolveSquare(i);
         Assert.Contains("Sound: lighton", Log);
         Assert.Empty(Player.Errors);
     }
