@@ -9,12 +9,19 @@ public class MoveIn : MonoBehaviour
     public GameObject endObj;
 
     void OnDisable() {
-        iTween.MoveTo(gameObject, endObj.transform.position, 0.2f);   
+        // No tween runs while hidden: the object goes back to endObj at once, for the next slide-in.
+        this.gameObject.transform.position = endObj.transform.position;
+    }
+
+    // Each later showing slides in again from endObj, as Start does the first time.
+    void OnEnable() {
+        if (!firstRun)
+            iTween.MoveTo(gameObject, startObj.transform.position, 0.2f);
     }
 
 	// Use this for initialization
     void Start () {
-        // Snaps to endObj, then slides to startObj in 0.2 s; OnDisable slides back toward endObj.
+        // Snaps to endObj, then slides to startObj in 0.2 s.
         this.gameObject.transform.position = endObj.transform.position;
         iTween.MoveTo(gameObject, startObj.transform.position, 0.2f);
         firstRun = !firstRun;

@@ -45,10 +45,9 @@ public class NorvaZoUtils : MonoBehaviour {
         }
         else
         {
-            // Stopping first keeps only one coroutine showing the text, though stopping a freshly
-            // created enumerator has no effect on one already running.
-            StopCoroutine(FadeTextInAndOut());
-            StartCoroutine(FadeTextInAndOut());            
+            // Stopping first keeps only one coroutine showing the text.
+            StopCoroutine("FadeTextInAndOut");
+            StartCoroutine("FadeTextInAndOut");            
         }
     }
 
@@ -62,8 +61,8 @@ public class NorvaZoUtils : MonoBehaviour {
         }
         else
         {
-            StopCoroutine(FadeTextInAndOut());
-            StartCoroutine(FadeTextInAndOut());          
+            StopCoroutine("FadeTextInAndOut");
+            StartCoroutine("FadeTextInAndOut");          
         }
     }
 
@@ -99,8 +98,8 @@ public class NorvaZoUtils : MonoBehaviour {
         }
         else
         {
-            StopCoroutine(FadeTextInAndOut());
-            StartCoroutine(FadeTextInAndOut());            
+            StopCoroutine("FadeTextInAndOut");
+            StartCoroutine("FadeTextInAndOut");            
         }
     }
 

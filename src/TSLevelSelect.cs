@@ -52,7 +52,7 @@ public class TSLevelSelect : MonoBehaviour
             int[] stars = TSMain.Instance.s_aLevelStars[_iMode];
             // Stars are only lit for counts above n, so a level with 2 stars animates Star1 and
             // Star2 and leaves Star3 unset.
-            if (stars.Length != 0 && stars != null && stars[iLevel] > n)
+            if (stars != null && stars.Length != 0 && stars[iLevel] > n)
             {
                 if (n == 0)
                 {

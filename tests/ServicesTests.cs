@@ -136,6 +136,15 @@ public class ServicesTests
         Player.Run(0.5f);
         Assert.Equal(Named("HandEnd").localPosition.y, handY);                               // MoveIn
         Assert.Equal(Named("HandStart").localPosition.y, hand.localPosition.y);
+        Tap("CloseBtn");
+        Tap("BackBtn");
+        Tap("YesBtn");
+        Player.Run(1);
+        OpenLevelSelect(0);
+        Assert.Null(ScreenText.Click("LevelBtn", 0));
+        RunUntil(() => TSUIController.Instance.helpPanel.activeSelf);
+        Player.Run(0.5f);
+        Assert.Equal(Named("HandStart").localPosition.y, hand.localPosition.y);              // MoveIn, shown again
 
         Tap("CloseBtn");
         Transform timer = TSGame.Instance.timerText.transform;
