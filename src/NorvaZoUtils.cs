@@ -41,7 +41,7 @@ public class NorvaZoUtils : MonoBehaviour {
     {
         if (!isAmazon)
         {
-            TSUIController.Instance.ShowConfirm(8, string.Empty);
+            TSUIController.Instance.ShowConfirm(Settings.CONFIRM_TYPE_BUYHINTIAP, string.Empty);
         }
         else
         {

@@ -373,22 +373,22 @@ public class TSGame : MonoBehaviour
 		// Each neighbour is entered from the opposite side.
 		if(aOpenings[Settings.DIRECTION_TOP] && r-1 >= 0) 
 		{
-			checkMatrix(r-1, c, out openings[0], Settings.DIRECTION_BOTTOM);
+			checkMatrix(r-1, c, out openings[Settings.DIRECTION_TOP], Settings.DIRECTION_BOTTOM);
 		}		
 		
 		if(aOpenings[Settings.DIRECTION_RIGHT] && c+1 < Settings.NUM_COLS[_iMode]) 
 		{
-            checkMatrix(r, c + 1, out openings[1], Settings.DIRECTION_LEFT);
+            checkMatrix(r, c + 1, out openings[Settings.DIRECTION_RIGHT], Settings.DIRECTION_LEFT);
 		}		
 		
 		if(aOpenings[Settings.DIRECTION_BOTTOM] && r+1 < Settings.NUM_ROWS[_iMode]) 
 		{
-			checkMatrix(r+1, c, out openings[2], Settings.DIRECTION_TOP);
+			checkMatrix(r+1, c, out openings[Settings.DIRECTION_BOTTOM], Settings.DIRECTION_TOP);
 		}	
 		
 		if(aOpenings[Settings.DIRECTION_LEFT] && c-1 >= 0) 
 		{
-			checkMatrix(r, c-1, out openings[3], Settings.DIRECTION_RIGHT);
+			checkMatrix(r, c-1, out openings[Settings.DIRECTION_LEFT], Settings.DIRECTION_RIGHT);
 		}	
 			
 		if (tsq != null)
@@ -399,7 +399,7 @@ public class TSGame : MonoBehaviour
 
                 // The half that faces the side the light entered from is hidden, except on type 5
                 // squares.
-                if (i == tsq.startDirect && tsq.GetIType() != 5)
+                if (i == tsq.startDirect && tsq.GetIType() != Settings.SQUARE_START)
                 {
                     tsq.imgs[i].SetActive(false);
                 }
@@ -469,7 +469,7 @@ public class TSGame : MonoBehaviour
 
                     case 6:
                         tempImage.type = Image.Type.Filled;
-                        if (tempType == 3)
+                        if (tempType == Settings.SQUARE_CROSS)
                         {
                             if (tempRotate == 0)
                             {
@@ -507,7 +507,7 @@ public class TSGame : MonoBehaviour
                         break;
                     case 7:
                         tempImage.type = Image.Type.Filled;
-                        if (tempType == 3)
+                        if (tempType == Settings.SQUARE_CROSS)
                         {
                             if (tempRotate == 0)
                             {
@@ -545,7 +545,7 @@ public class TSGame : MonoBehaviour
                         break;
                     case 8:
                         tempImage.type = Image.Type.Filled;
-                        if (tempType == 3)
+                        if (tempType == Settings.SQUARE_CROSS)
                         {
                             if (tempRotate == 0)
                             {
@@ -583,7 +583,7 @@ public class TSGame : MonoBehaviour
                         break;
                     case 9:
                         tempImage.type = Image.Type.Filled;
-                        if (tempType == 3)
+                        if (tempType == Settings.SQUARE_CROSS)
                         {
                             if (tempRotate == 0)
                             {
@@ -721,7 +721,7 @@ public class TSGame : MonoBehaviour
 
     public void OnBackBtnClick()
     {
-        TSUIController.Instance.ShowConfirm(4, string.Empty);
+        TSUIController.Instance.ShowConfirm(Settings.CONFIRM_TYPE_EXITGAME, string.Empty);
     }
 
     public void restart()
@@ -851,7 +851,7 @@ public class TSGame : MonoBehaviour
 
         switch (_iMode)
         {
-            case 0:
+            case Settings.MODE_EASY:
                 squareGrid33.gameObject.SetActive(true);
                 squareGrid55.gameObject.SetActive(false);
                 squareGrid57.gameObject.SetActive(false);
@@ -859,7 +859,7 @@ public class TSGame : MonoBehaviour
                 scrollRect.content = squareGrid33.GetComponent<RectTransform>();
                 squareGrid = squareGrid33;
                 break;
-            case 1:
+            case Settings.MODE_MEDIUM:
                 squareGrid55.gameObject.SetActive(true);
                 squareGrid33.gameObject.SetActive(false);
                 squareGrid57.gameObject.SetActive(false);
@@ -867,7 +867,7 @@ public class TSGame : MonoBehaviour
                 scrollRect.content = squareGrid55.GetComponent<RectTransform>();
                 squareGrid = squareGrid55;
                 break;
-            case 2:
+            case Settings.MODE_HARD:
                 squareGrid57.gameObject.SetActive(true);
                 squareGrid55.gameObject.SetActive(false);
                 squareGrid33.gameObject.SetActive(false);
@@ -875,7 +875,7 @@ public class TSGame : MonoBehaviour
                 scrollRect.content = squareGrid57.GetComponent<RectTransform>();
                 squareGrid = squareGrid57;
                 break;
-            case 3:
+            case Settings.MODE_EXTREME:
                 squareGrid68.gameObject.SetActive(true);
                 squareGrid55.gameObject.SetActive(false);
                 squareGrid57.gameObject.SetActive(false);
@@ -914,11 +914,11 @@ public class TSGame : MonoBehaviour
     {
         if (Settings.HINT_COUNT > 0)
         {
-            TSUIController.Instance.ShowConfirm(5, string.Empty);
+            TSUIController.Instance.ShowConfirm(Settings.CONFIRM_TYPE_USEHINT, string.Empty);
         }
         else
         {
-            TSUIController.Instance.ShowConfirm(3, string.Empty);
+            TSUIController.Instance.ShowConfirm(Settings.CONFIRM_TYPE_GETHINT, string.Empty);
         }
     }
 
@@ -942,7 +942,7 @@ public class TSGame : MonoBehaviour
 
     public void GetHintBtnClick()
     {
-        TSUIController.Instance.ShowConfirm(3, string.Empty);
+        TSUIController.Instance.ShowConfirm(Settings.CONFIRM_TYPE_GETHINT, string.Empty);
     }
 
     public void ShowGetHintBtn()

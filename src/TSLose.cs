@@ -57,11 +57,11 @@ public class TSLose : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Confirm dialog kind 2 is passed with an empty message.
+	/// The get-time confirm dialog is shown with an empty message.
 	/// </summary>
 	public void OnMoreTimeBtnClick ()
 	{
-		TSUIController.Instance.ShowConfirm (2, string.Empty);
+		TSUIController.Instance.ShowConfirm (Settings.CONFIRM_TYPE_GETTIME, string.Empty);
 	}
 
 	// Use this for initialization

@@ -209,13 +209,13 @@ public class TSMain : MonoBehaviour
 	public void ThemeBtnClick ()
 	{
 		TSSoundController.Instance.PlaySound (TSSoundController.SOUND_TYPE.CLICK);
-		// Until "IsGoToStore" is 1, tapping theme shows confirm dialog kind 6 instead of
+		// Until "IsGoToStore" is 1, tapping theme shows the go-to-store confirm dialog instead of
 		// switching.
 		int iFirstTap = PlayerPrefs.GetInt ("IsGoToStore", 0);
 		if (iFirstTap == 1) {
 			ChangeTheme ();
 		} else {
-			TSUIController.Instance.ShowConfirm (6, string.Empty);
+			TSUIController.Instance.ShowConfirm (Settings.CONFIRM_TYPE_GOTOSTORE, string.Empty);
 		}
 	}
 

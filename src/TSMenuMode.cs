@@ -26,15 +26,15 @@ public class TSMenuMode : MonoBehaviour {
 	/// </summary>
 	void OnEnable ()
 	{
-		int iEasy = TSMain.Instance.s_aLastLevel [0]-1;
-		int iMedium = TSMain.Instance.s_aLastLevel [1]-1;
-		int iHard = TSMain.Instance.s_aLastLevel [2]-1;
-		int iExtreme = TSMain.Instance.s_aLastLevel [3]-1;
+		int iEasy = TSMain.Instance.s_aLastLevel [Settings.MODE_EASY]-1;
+		int iMedium = TSMain.Instance.s_aLastLevel [Settings.MODE_MEDIUM]-1;
+		int iHard = TSMain.Instance.s_aLastLevel [Settings.MODE_HARD]-1;
+		int iExtreme = TSMain.Instance.s_aLastLevel [Settings.MODE_EXTREME]-1;
 
-		int iEasyMax = TSLevelSettings.MATRIX_SETTINGS [0].Count;
-		int iMediumMax = TSLevelSettings.MATRIX_SETTINGS [1].Count;
-		int iHardMax = TSLevelSettings.MATRIX_SETTINGS [2].Count;
-		int iExtreameMax = TSLevelSettings.MATRIX_SETTINGS [3].Count;
+		int iEasyMax = TSLevelSettings.MATRIX_SETTINGS [Settings.MODE_EASY].Count;
+		int iMediumMax = TSLevelSettings.MATRIX_SETTINGS [Settings.MODE_MEDIUM].Count;
+		int iHardMax = TSLevelSettings.MATRIX_SETTINGS [Settings.MODE_HARD].Count;
+		int iExtreameMax = TSLevelSettings.MATRIX_SETTINGS [Settings.MODE_EXTREME].Count;
 
 		easyBtnText.text =  iEasy.ToString ()+ "/" + iEasyMax.ToString();
 		mediumBtnText.text =  iMedium.ToString ()+ "/" + iMediumMax.ToString();

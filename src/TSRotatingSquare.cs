@@ -36,9 +36,9 @@ public class TSRotatingSquare : MonoBehaviour {
 		string oRuntimeAnimName = string.Empty;
 		RuntimeAnimatorController oRuntimeAnim = null;
 
-		if (_iType == 5 || _iType == 4) {
+		if (_iType == Settings.SQUARE_START || _iType == Settings.SQUARE_END) {
 			ledImg.gameObject.SetActive (true);
-			if (_iType == 5) {
+			if (_iType == Settings.SQUARE_START) {
 				aPipeSprite = Resources.LoadAll<Sprite> ("battery");
 				ledImg.sprite = aPipeSprite [0];
 				oRuntimeAnimName = "Battery";
@@ -54,7 +54,7 @@ public class TSRotatingSquare : MonoBehaviour {
 				ledAnimator.runtimeAnimatorController = oRuntimeAnim;
 				ledAnimator.SetInteger ("status", 0);
 			}
-			_iType = 4;
+			_iType = Settings.SQUARE_END;
 		}
 		// The pipe sheet needs at least two sprites: index 0 is the pipe, index 1 the blink
 		// overlay.

@@ -117,10 +117,10 @@ public class TSSquare : MonoBehaviour
     {
         switch (_iType)
         {
-            case 4:     // Final square
+            case Settings.SQUARE_END:     // Final square
                 setEndSquareAnimations();
                 break;
-            case 5:     // Start square
+            case Settings.SQUARE_START:     // Start square
                 setStartSquareAnimations();
                 break;
         }
@@ -194,7 +194,7 @@ public class TSSquare : MonoBehaviour
         {
             // Each table row gives Top, Right, Bottom, Left openings for one quarter turn; the
             // index comes from the swapped quarter count.
-            case 0: // T shape
+            case Settings.SQUARE_T: // T shape
 
                 index = new List<bool[]>
             {
@@ -207,7 +207,7 @@ public class TSSquare : MonoBehaviour
 
             openings = index[currentRotation];
                 break;
-            case 1: // straight
+            case Settings.SQUARE_I: // straight
                 index = new List<bool[]>
             {
                 // Top, Right, Bottom, Left
@@ -219,7 +219,7 @@ public class TSSquare : MonoBehaviour
 
             openings = index[currentRotation];
                 break;
-            case 2: // L shape
+            case Settings.SQUARE_L: // L shape
                 index = new List<bool[]>
                 {
                     // Top, Right, Bottom, Left
@@ -231,13 +231,13 @@ public class TSSquare : MonoBehaviour
 
                 openings = index[currentRotation];
                 break;
-            case 3: // 4 way shape
+            case Settings.SQUARE_CROSS: // 4 way shape
                 // A cross is open on all sides whatever its rotation.
                 openings = new bool[] { true, true, true, true };
                 break;
-            case 4: // End way shape
+            case Settings.SQUARE_END: // End way shape
             // Start and end squares share one single-opening table, pointing down at 0 degrees.
-            case 5: // Start square: Treat Normal square
+            case Settings.SQUARE_START: // Start square: Treat Normal square
 
                 index = new List<bool[]>
                 {
@@ -264,7 +264,7 @@ public class TSSquare : MonoBehaviour
     // Check if this square is start square
     public bool isStartSquare()
     {
-        if (_iType == 5)
+        if (_iType == Settings.SQUARE_START)
             return true;
 
         return false;
@@ -300,7 +300,7 @@ public class TSSquare : MonoBehaviour
 
         // The start square always counts as powered regardless of angle; after the loop above, the
         // else-if branch cannot be true.
-        if (_iType == 5)    // Start square
+        if (_iType == Settings.SQUARE_START)    // Start square
             _bTurnedOn = true;  // Always turn on
         else if (rotateSquare.transform.localEulerAngles.z == _iRotation)
             _bTurnedOn = true;
@@ -327,7 +327,7 @@ public class TSSquare : MonoBehaviour
     public void turnOnLed(bool bValue)
     {
         // Only the end square has an LED; calls on other types do nothing.
-        if (_iType != 4)       // if this isn't the final square -> return
+        if (_iType != Settings.SQUARE_END)       // if this isn't the final square -> return
             return;
 
         // The flag makes repeated calls with the same value no-ops, so sound and animation fire
@@ -361,7 +361,7 @@ public class TSSquare : MonoBehaviour
     public void turnOnSquare(bool bValue)
     {
         // The start square keeps its own animation and on state; only other squares switch here.
-        if (_iType != 5)  // if this isn't the start square -> set image and animation
+        if (_iType != Settings.SQUARE_START)  // if this isn't the start square -> set image and animation
         {
             string ON_OFF;
             if (bValue)

@@ -172,7 +172,7 @@ public class TSUIController : MonoBehaviour {
 
     //________________________________________________________________________________________________
     // Show ask for confirmation panel
-    public void ShowConfirm(int confirmType, string textKey = "") // confirmType{0: Skip one level, 1: Home button, 2: Quit, 3: Quit game in main, 4: Remove Ad, 5: Unlock more, 6: Like this app/play more level?} , textKey = ""
+    public void ShowConfirm(int confirmType, string textKey = "") // confirmType: one of Settings.CONFIRM_TYPE_*
     {
         confirmPanel.SetActive(true);
 

@@ -86,9 +86,9 @@ public class TSWin : MonoBehaviour
         {
             TSMain.Instance.GotoLevelSelect((int)_iMode);
             if (_iMode == Settings.TEXT_DIFFICULTY.Length - 1)
-                TSUIController.Instance.ShowConfirm(6, "WantMore");
+                TSUIController.Instance.ShowConfirm(Settings.CONFIRM_TYPE_GOTOSTORE, "WantMore");
             else
-                TSUIController.Instance.ShowConfirm(6, "LikeUS");
+                TSUIController.Instance.ShowConfirm(Settings.CONFIRM_TYPE_GOTOSTORE, "LikeUS");
         }
 
         TSUIController.Instance.HideWin();

@@ -241,9 +241,8 @@ public class UITSConfirmPanel : MonoBehaviour
     {
         StopAllCoroutines();
         gameObject.GetComponent<Image>().enabled = false;
-        // Argument 2 matches GT_YES_BTN; the same code is passed to the ad controller, as 3 is for
-        // hints below.
-        ADSController.Instance.ShowVideoAds(2);
+        // The dialog's code is passed on to the ad controller as the reward to grant.
+        ADSController.Instance.ShowVideoAds(GT_YES_BTN);
         TSUIController.Instance.HideConfirm();
     }
 
@@ -259,7 +258,7 @@ public class UITSConfirmPanel : MonoBehaviour
     {
         StopAllCoroutines();
         gameObject.GetComponent<Image>().enabled = false;
-		ADSController.Instance.ShowVideoAds(3);
+		ADSController.Instance.ShowVideoAds(GH_YES_BTN);
         // The hint button is hidden as soon as the ad is requested, before any reward from it.
         TSGame.Instance.HideGetHintBtn();
         TSUIController.Instance.HideConfirm();
