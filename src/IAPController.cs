@@ -61,7 +61,7 @@ public class IAPController : MonoBehaviour, IStoreListener//内购使用的接�
             if (item.availableToPurchase)//配置信息
             {
                 //检查产品是否生效
-                var expond = new[]
+                var productInfo = new[]
                 {
 					item.metadata.localizedTitle
 					, item.metadata.localizedDescription
@@ -132,9 +132,9 @@ public class IAPController : MonoBehaviour, IStoreListener//内购使用的接�
         TSUIController.Instance.ShowTip("BuyOverTip");
     }
 
-    public void Purchase(string CONSUMABLE_PRODUCT_ID)
+    public void Purchase(string productKey)
     {
-        if (CONSUMABLE_PRODUCT_ID == ("buyhints"))
+        if (productKey == ("buyhints"))
         {
             controller.InitiatePurchase(identifier1);
         }

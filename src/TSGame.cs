@@ -629,14 +629,14 @@ public class TSGame : MonoBehaviour
     /// The index of the draw round being animated. It is shared across the restarts of
     /// DrawLightLine and reset to 0 after the last round.
     /// </summary>
-    int allIndede = 0;
+    int _iDrawRound = 0;
 
     //draw the square with linear
     IEnumerator DrawLightLine()
     {
         List<List<int[]>> currLvDrawline = TSDrawSettings.DRAW_SETTINGS[_iMode][_iLevel];
         
-        List<int[]> currRound = currLvDrawline[allIndede];
+        List<int[]> currRound = currLvDrawline[_iDrawRound];
         List<Image > imgList = new List<Image>();
 
         foreach (int[] item in currRound)
@@ -662,11 +662,11 @@ public class TSGame : MonoBehaviour
             yield return new WaitForSeconds(0.01f);
         }
 
-        allIndede++;
+        _iDrawRound++;
 
         // Each round restarts this coroutine to animate the next round. Only after the last round
         // do the sound stop and the win check run.
-        if (allIndede < currLvDrawline.Count)
+        if (_iDrawRound < currLvDrawline.Count)
         {
             StopCoroutine("DrawLightLine");
             StartCoroutine("DrawLightLine");
@@ -675,7 +675,7 @@ public class TSGame : MonoBehaviour
         {
             if (TSSoundController.Instance.IsPlaying(TSSoundController.SOUND_TYPE.DRAWLINE))
                 TSSoundController.Instance.StopPlaySound(TSSoundController.SOUND_TYPE.DRAWLINE);
-            allIndede = 0;
+            _iDrawRound = 0;
             yield return new WaitForSeconds(0.1f);
             StopCoroutine("DrawLightLine");
             _checkWin();
@@ -955,23 +955,23 @@ public class TSGame : MonoBehaviour
         _isShowHintBtn = false;
     }
 
-    List<int[]> needTranslateSquares;
+    List<int[]> needRotateSquares;
     public void HintBtnClick()
     {
         // Collects up to three squares, in row-major order, whose rotation differs from the
         // level's solution entry.
-        needTranslateSquares = new List<int[]>();
+        needRotateSquares = new List<int[]>();
         TSSquare tempSQ;
         int[] tempInts = new int[5];
         List<int[]> tempList = TSLevelSettings.MATRIX_SETTINGS[_iMode][_iLevel];
         int cl = 0;
-        needTranslateSquares.Clear();
+        needRotateSquares.Clear();
 
         for (int i = 0; i < Settings.NUM_ROWS[_iMode]; i++)
         {
             for (int j = 0; j < Settings.NUM_COLS[_iMode]; j++)
             {
-                if (needTranslateSquares.Count > 2)
+                if (needRotateSquares.Count > 2)
                 {
                     break;
                 }
@@ -982,28 +982,27 @@ public class TSGame : MonoBehaviour
                 tempSQ = _oMatrix.findSquare(j, i);
                 
                 int iType = tempSQ.GetIType();
-                int currRotation = tempSQ.GetIRotation();
 
-                int currrotation = (int)tempSQ.rotateSquare.transform.localEulerAngles.z;
+                int currRotation = (int)tempSQ.rotateSquare.transform.localEulerAngles.z;
                 // The 90 and 270 degree values are swapped so the Euler z angle matches the
                 // rotation convention used by the level data.
-                if (currrotation == 90)
-                    currrotation = 270;
-                else if (currrotation == 270)
-                    currrotation = 90;
+                if (currRotation == 90)
+                    currRotation = 270;
+                else if (currRotation == 270)
+                    currRotation = 90;
 
-                if (tempColInt[1] == currrotation)
+                if (tempColInt[1] == currRotation)
                     continue;
 
                 tempInts = new int[5];
                 tempInts[0] = i;
                 tempInts[1] = j;
                 
-                tempInts[2] = currrotation;
+                tempInts[2] = currRotation;
                 tempInts[3] = iType;
                 tempInts[4] = tempColInt[1];
 
-                needTranslateSquares.Add(tempInts);
+                needRotateSquares.Add(tempInts);
             }
         }
 
@@ -1016,19 +1015,19 @@ public class TSGame : MonoBehaviour
         int[] tempint = new int[5];
         List<TSSquare> tempSQuares = new List<TSSquare>();
 
-        for (int i = 0; i < needTranslateSquares.Count; i++)
+        for (int i = 0; i < needRotateSquares.Count; i++)
         {
-            tempint = needTranslateSquares[i];
+            tempint = needRotateSquares[i];
             tempSQuares.Add(_oMatrix.findSquare(tempint[1], tempint[0]));
             FlashSquare(tempSQuares[i], tempint[2], tempint[4]);
         }
     }
 
-    void FlashSquare(TSSquare tempSqu, int currrotation, int endrotation)
+    void FlashSquare(TSSquare tempSqu, int currRotation, int endRotation)
     {
         // The number of 90-degree turns to reach the solution, wrapped into 0..3. For example,
         // going from 270 to 0 gives -3, which becomes 1.
-        int res = (endrotation - currrotation) / 90;
+        int res = (endRotation - currRotation) / 90;
        
         if (res < 0 )
         {

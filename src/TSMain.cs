@@ -211,8 +211,8 @@ public class TSMain : MonoBehaviour
 		TSSoundController.Instance.PlaySound (TSSoundController.SOUND_TYPE.CLICK);
 		// Until "IsGoToStore" is 1, tapping theme shows the go-to-store confirm dialog instead of
 		// switching.
-		int iFirstTap = PlayerPrefs.GetInt ("IsGoToStore", 0);
-		if (iFirstTap == 1) {
+		int iGoneToStore = PlayerPrefs.GetInt ("IsGoToStore", 0);
+		if (iGoneToStore == 1) {
 			ChangeTheme ();
 		} else {
 			TSUIController.Instance.ShowConfirm (Settings.CONFIRM_TYPE_GOTOSTORE, string.Empty);

@@ -34,12 +34,12 @@ public class TSMenuMode : MonoBehaviour {
 		int iEasyMax = TSLevelSettings.MATRIX_SETTINGS [Settings.MODE_EASY].Count;
 		int iMediumMax = TSLevelSettings.MATRIX_SETTINGS [Settings.MODE_MEDIUM].Count;
 		int iHardMax = TSLevelSettings.MATRIX_SETTINGS [Settings.MODE_HARD].Count;
-		int iExtreameMax = TSLevelSettings.MATRIX_SETTINGS [Settings.MODE_EXTREME].Count;
+		int iExtremeMax = TSLevelSettings.MATRIX_SETTINGS [Settings.MODE_EXTREME].Count;
 
 		easyBtnText.text =  iEasy.ToString ()+ "/" + iEasyMax.ToString();
 		mediumBtnText.text =  iMedium.ToString ()+ "/" + iMediumMax.ToString();
 		hardBtnText.text =  iHard.ToString ()+ "/" + iHardMax.ToString();
-		extremeBtnText.text =  iExtreme.ToString ()+ "/" + iExtreameMax.ToString();
+		extremeBtnText.text =  iExtreme.ToString ()+ "/" + iExtremeMax.ToString();
 
 		TSUIController.Instance.UpdateThemeDisplay();
 	}

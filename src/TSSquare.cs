@@ -189,14 +189,14 @@ public class TSSquare : MonoBehaviour
             currentRotation = 1;
         }
         
-        List<bool[]> index;
+        List<bool[]> openingTable;
         switch (_iType)
         {
             // Each table row gives Top, Right, Bottom, Left openings for one quarter turn; the
             // index comes from the swapped quarter count.
             case Settings.SQUARE_T: // T shape
 
-                index = new List<bool[]>
+                openingTable = new List<bool[]>
             {
                 // Top, Right, Bottom, Left
                 new bool[]{false, true, true, true},            // 0 degree
@@ -205,10 +205,10 @@ public class TSSquare : MonoBehaviour
                 new bool[]{true, true, true, false}             // 270 degree
             };
 
-            openings = index[currentRotation];
+            openings = openingTable[currentRotation];
                 break;
             case Settings.SQUARE_I: // straight
-                index = new List<bool[]>
+                openingTable = new List<bool[]>
             {
                 // Top, Right, Bottom, Left
                 new bool[]{false, true, false, true},           // 0 degree
@@ -217,10 +217,10 @@ public class TSSquare : MonoBehaviour
                 new bool[]{true, false, true, false}            // 270 degree
             };
 
-            openings = index[currentRotation];
+            openings = openingTable[currentRotation];
                 break;
             case Settings.SQUARE_L: // L shape
-                index = new List<bool[]>
+                openingTable = new List<bool[]>
                 {
                     // Top, Right, Bottom, Left
                     new bool[]{false, true, true, false},           // 0 degree
@@ -229,7 +229,7 @@ public class TSSquare : MonoBehaviour
                     new bool[]{true, true, false, false}            // 270 degree
                 };
 
-                openings = index[currentRotation];
+                openings = openingTable[currentRotation];
                 break;
             case Settings.SQUARE_CROSS: // 4 way shape
                 // A cross is open on all sides whatever its rotation.
@@ -239,7 +239,7 @@ public class TSSquare : MonoBehaviour
             // Start and end squares share one single-opening table, pointing down at 0 degrees.
             case Settings.SQUARE_START: // Start square: Treat Normal square
 
-                index = new List<bool[]>
+                openingTable = new List<bool[]>
                 {
                     // Top, Right, Bottom, Left
                     new bool[]{false, false, true, false},           // 0 degree
@@ -248,7 +248,7 @@ public class TSSquare : MonoBehaviour
                     new bool[]{false, true, false, false}            // 270 degree
                 };
 
-                openings = index[currentRotation];
+                openings = openingTable[currentRotation];
                 break;
             // Any other type returns all sides closed.
             default:
