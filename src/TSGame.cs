@@ -355,19 +355,11 @@ public class TSGame : MonoBehaviour
 	
 	void checkConnections(bool[] aOpenings, int r, int c, TSSquare tsq = null)
 	{
-        bool[] aNeedLights = new bool[4];
-
-		for (int i=0; i < aNeedLights.Length; i++)
-		{
-			aNeedLights[i] = true;
-		}
-
-        bool[] openings = new bool[4]; 
         // openings is the same array as aOpenings, not a copy. The out results overwrite the
         // square's openings in place, so each entry becomes "neighbour blocked or not lit" for
         // that side. The bounds checks read aOpenings after earlier sides may already have changed
         // it.
-        openings = aOpenings;
+        bool[] openings = aOpenings;
 		
 		// Index order 0 top, 1 right, 2 bottom, 3 left must match the Settings.DIRECTION_* values.
 		// Each neighbour is entered from the opposite side.
@@ -643,7 +635,6 @@ public class TSGame : MonoBehaviour
         {
             int iRow = item[0];
             int iCol = item[1];
-            int fillDirection = item[2];
             TSSquare tempSquare = _oMatrix.findSquare(iCol, iRow);
             Image tempImage = tempSquare.drawLineImg;
 
@@ -773,7 +764,7 @@ public class TSGame : MonoBehaviour
 		RefreshTimer(_iTimer);
 		// The time spent is whatever has been taken off the full TIME. GetMoreTime can push
 		// _iTimer above TIME, which makes this negative.
-		_iTimeSpent = (int)Math.Ceiling((double)(Settings.TIME[_iMode]-_iTimer));
+		_iTimeSpent = Settings.TIME[_iMode]-_iTimer;
 		
         RefreshPointsText((int)Math.Ceiling((Settings.TIME[_iMode] - _iTimeSpent) / 10d));
         RefreshLevelText(_iLevel + 1);
@@ -962,7 +953,7 @@ public class TSGame : MonoBehaviour
         // level's solution entry.
         needRotateSquares = new List<int[]>();
         TSSquare tempSQ;
-        int[] tempInts = new int[5];
+        int[] tempInts;
         List<int[]> tempList = TSLevelSettings.MATRIX_SETTINGS[_iMode][_iLevel];
         int cl = 0;
         needRotateSquares.Clear();
@@ -1012,7 +1003,7 @@ public class TSGame : MonoBehaviour
 
     void DisplayHint()
     {
-        int[] tempint = new int[5];
+        int[] tempint;
         List<TSSquare> tempSQuares = new List<TSSquare>();
 
         for (int i = 0; i < needRotateSquares.Count; i++)

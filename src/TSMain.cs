@@ -156,17 +156,11 @@ public class TSMain : MonoBehaviour
 	/// </summary>
 	public void BlinkRed()
 	{
-		// The local colour copy is changed but never assigned back; only the iTween fade affects
-		// the button.
-		Color c=playBtn.GetComponent<Image> ().color;
-		c.a = 0;
 		iTween.FadeTo (playBtn.gameObject.GetComponent<Image>().gameObject, iTween.Hash ("alpha",0,"time" ,0.3f,"oncompletetarget",gameObject,"oncomplete","BlinkRedEnd"));
 	}
 
 	void BlinkRedEnd()
 	{
-		Color c=playBtn.GetComponent<Image> ().color;
-		c.a = 1;
 		iTween.FadeTo (playBtn.gameObject.GetComponent<Image>().gameObject, iTween.Hash ("alpha",1,"time" ,0.3f));
 	}
 

@@ -363,17 +363,12 @@ public class TSSquare : MonoBehaviour
         // The start square keeps its own animation and on state; only other squares switch here.
         if (_iType != Settings.SQUARE_START)  // if this isn't the start square -> set image and animation
         {
-            string ON_OFF;
             if (bValue)
             {
-                ON_OFF = "_ON";
-                
                 rotateSquare.GetComponent<Animator>().SetInteger("status", 1);      // Turn on
             }
             else
             {
-                ON_OFF = "_OFF";
-
                 rotateSquare.GetComponent<Animator>().SetInteger("status", 2);      // Turn off
             }
 

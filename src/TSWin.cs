@@ -42,10 +42,10 @@ public class TSWin : MonoBehaviour
         _iLevel = iLevel;
         _iLevelStars = iLevelStars;
         // Get best score;
-        _iBestScore = TSMain.Instance.s_aBestScore[(int)_iMode];
+        _iBestScore = TSMain.Instance.s_aBestScore[_iMode];
 
         // Add score
-        _iScore = (int)Math.Ceiling((decimal)(Settings.TIME[(int)_iMode] - _iTimeSpent) / 100) * Settings.SCORE_MULTIPLIER[_iMode];
+        _iScore = (int)Math.Ceiling((decimal)(Settings.TIME[_iMode] - _iTimeSpent) / 100) * Settings.SCORE_MULTIPLIER[_iMode];
 
         AddStars();
 
@@ -78,13 +78,13 @@ public class TSWin : MonoBehaviour
 
         // Advances to the next level if the mode has one; otherwise returns to level select and
         // asks a prompt, with a different text for the final mode.
-        if (_iLevel + 1 < TSLevelSettings.MATRIX_SETTINGS[(int)_iMode].Count)
+        if (_iLevel + 1 < TSLevelSettings.MATRIX_SETTINGS[_iMode].Count)
         {
-            TSMain.Instance.GotoGame((int)_iMode, _iLevel + 1);
+            TSMain.Instance.GotoGame(_iMode, _iLevel + 1);
         }
         else
         {
-            TSMain.Instance.GotoLevelSelect((int)_iMode);
+            TSMain.Instance.GotoLevelSelect(_iMode);
             if (_iMode == Settings.TEXT_DIFFICULTY.Length - 1)
                 TSUIController.Instance.ShowConfirm(Settings.CONFIRM_TYPE_GOTOSTORE, "WantMore");
             else

@@ -47,8 +47,6 @@ public class UITSMenuModePanel : MonoBehaviour {
         iTween.ScaleTo(backBtn, Vector3.zero, 0.2f);
         yield return new WaitForSeconds(0.2f);
         for (int i = 0; i < btns.Count; i++) {			
-			Vector3 tempVec = btns[i].transform.localPosition;
-			tempVec.y -= 800;
 			iTween.MoveTo(btns[i], iTween.Hash("easeType", iTween.EaseType.easeOutExpo, "isLocal", true, "position", btnsStartPoint.transform.localPosition, "time", 0.2f));
 		}
         yield return new WaitForSeconds(0.3f);
