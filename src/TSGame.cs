@@ -1004,13 +1004,13 @@ public class TSGame : MonoBehaviour
     void DisplayHint()
     {
         int[] tempint;
-        List<TSSquare> tempSQuares = new List<TSSquare>();
+        List<TSSquare> tempSquares = new List<TSSquare>();
 
         for (int i = 0; i < needRotateSquares.Count; i++)
         {
             tempint = needRotateSquares[i];
-            tempSQuares.Add(_oMatrix.findSquare(tempint[1], tempint[0]));
-            FlashSquare(tempSQuares[i], tempint[2], tempint[4]);
+            tempSquares.Add(_oMatrix.findSquare(tempint[1], tempint[0]));
+            FlashSquare(tempSquares[i], tempint[2], tempint[4]);
         }
     }
 

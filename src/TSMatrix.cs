@@ -56,13 +56,13 @@ public class TSMatrix : MonoBehaviour {
 			// childCount during this call.
 			Destroy(grid.transform.GetChild(i).gameObject);
 		}
-		List<int[]> aMattrixSetting = TSLevelSettings.MATRIX_SETTINGS [_iMode] [_iLevel];
+		List<int[]> aMatrixSetting = TSLevelSettings.MATRIX_SETTINGS [_iMode] [_iLevel];
 		int iCounter = 0;
 		for (int row = 0; row < Settings.NUM_ROWS[_iMode]; row++) {
 			for (int col = 0; col < Settings.NUM_COLS[_iMode]; col++) {
 				// Each entry is {type, rotation}, passed to the square as its third and fourth
 				// arguments.
-				int[] aData = aMattrixSetting [iCounter];
+				int[] aData = aMatrixSetting [iCounter];
 				Button btnSquare = Instantiate (squareBtn);
 				TSSquare oSquare = btnSquare.GetComponent<TSSquare> ();
 				btnSquare.transform.parent = grid.transform;
